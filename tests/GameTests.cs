@@ -70,8 +70,10 @@ public class GameTests
     {
         Start("coin");
         Assert.StartsWith("Score: 9 |", Program.Play("wait 99"));
+        var coin = Obstacle;
         Assert.StartsWith("Score: 20 |", Program.Play("wait 120"));
         Assert.Matches("^Score: 120 .* Coin x 6.98 ", Program.Play("wait 1"));
+        Assert.False(coin.activeInHierarchy);
     }
 
     [Fact]
