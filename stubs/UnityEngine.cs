@@ -27,7 +27,7 @@ public struct Vector3
 
 public struct Quaternion { }
 
-public enum ForceMode2D { Force, Impulse }
+public enum ForceMode2D { Impulse }
 
 public static class Time
 {
@@ -166,8 +166,7 @@ public class Rigidbody2D : Component
 
     public void AddForce(Vector2 force, ForceMode2D mode)
     {
-        var change = mode == ForceMode2D.Impulse ? force : force * Time.deltaTime; // mass 1
-        velocity = new Vector2(velocity.x + change.x, velocity.y + change.y);
+        velocity = new Vector2(velocity.x + force.x, velocity.y + force.y); // an impulse, mass 1
     }
 }
 
