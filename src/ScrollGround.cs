@@ -36,10 +36,7 @@ public class ScrollGround : MonoBehaviour
             if (groundObjs[i].transform.localPosition.x <= -1f)
             {
                 groundObjs[i].GetComponent<SpriteRenderer>().sprite = groundSprites[Random.Range(0, groundSprites.Length)];
-                if (Random.Range(0, 2) == 0)
-                {
-                    groundObjs[i].GetComponent<SpriteRenderer>().flipX = true;
-                }
+                groundObjs[i].GetComponent<SpriteRenderer>().flipX = Random.Range(0, 2) == 0;
 
                 groundObjs[i].transform.position = rightMostPos;
             }

@@ -33,6 +33,9 @@ public class GameTests
         Start("pterodactyl");
         Assert.Contains("ground x -0.50", Program.Play("wait 19"));
         Assert.Contains("ground x 6.98", Program.Play("wait 21"));
+        var tile = Program.game.scrollGround.groundObjs[0].GetComponent<SpriteRenderer>();
+        tile.flipX = true;
+        Assert.Contains(Enumerable.Repeat("wait 320", 20), wait => Program.Play(wait) != "" && !tile.flipX);
     }
 
     [Fact]
