@@ -8,7 +8,7 @@ using UnityEngine.UI;
 // The engine's part: builds SampleScene, runs the frames, turns typed lines into key presses and clicks.
 public static class Program
 {
-    static readonly string[] types = { "cactus", "pterodactyl", "coin", "mole" };
+    public static readonly string[] types = { "cactus", "pterodactyl", "coin", "mole" };
 
     public static BeginGame game;
 
