@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Static, so it holds for the whole session across scene reloads but is not saved.
