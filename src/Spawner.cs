@@ -88,25 +88,25 @@ public class Spawner : MonoBehaviour
 
     public void ToggleCactus()
     {
-        obstaclesToSpawn[0] = !obstaclesToSpawn[0];
+        obstaclesToSpawn[(int)ObstacleTypes.cactus] = !obstaclesToSpawn[(int)ObstacleTypes.cactus];
         HandleToggles();
     }
 
     public void TogglePterodactly()
     {
-        obstaclesToSpawn[1] = !obstaclesToSpawn[1];
+        obstaclesToSpawn[(int)ObstacleTypes.pterodactyl] = !obstaclesToSpawn[(int)ObstacleTypes.pterodactyl];
         HandleToggles();
     }
 
     public void ToggleCoin()
     {
-        obstaclesToSpawn[2] = !obstaclesToSpawn[2];
+        obstaclesToSpawn[(int)ObstacleTypes.coin] = !obstaclesToSpawn[(int)ObstacleTypes.coin];
         HandleToggles();
     }
 
     public void ToggleMole()
     {
-        obstaclesToSpawn[3] = !obstaclesToSpawn[3];
+        obstaclesToSpawn[(int)ObstacleTypes.mole] = !obstaclesToSpawn[(int)ObstacleTypes.mole];
         HandleToggles();
     }
 
