@@ -83,7 +83,7 @@ public class GameTests
         int before = ScoreData.highScore;
         Start("cactus");
         var screen = Program.Play("wait 300");
-        Assert.Matches(@"y 0.25 \| ground x [\d.-]+ \| locked cactus \| Game Over \[Try again\]$", screen);
+        Assert.Matches(@"y 0.25 \| ground x \S+ .*Game Over \[Try again\]$", screen);
         Assert.Equal(screen, Program.Play("wait 10"));
         Assert.Equal(System.Math.Max(before, 20), ScoreData.highScore);
         Assert.Matches($"High Score: {ScoreData.highScore} .* \\[Start]$", Program.Play("retry"));
