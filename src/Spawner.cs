@@ -43,12 +43,12 @@ public class Spawner : MonoBehaviour
     {
         isMole = false;
         moleJumpTriggered = false;
-        int randomIdx = Random.Range(0, 4);
+        int randomIdx = Random.Range(0, obstaclesToSpawn.Length);
         // Rejection sampling only ends if one entry is true; HandleToggles keeps the last one from
         // being switched off.
         while (!obstaclesToSpawn[randomIdx])
         {
-            randomIdx = Random.Range(0, 4);
+            randomIdx = Random.Range(0, obstaclesToSpawn.Length);
         }
         Vector3 spawnPoint = transform.position;
         if (randomIdx == (int)ObstacleTypes.pterodactyl)
